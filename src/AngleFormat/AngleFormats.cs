@@ -20,7 +20,7 @@ namespace Calsaria.Support.AngleFormat
         Gradian_dms
     }
 
-    public enum UnitType
+    public enum DisplayUnitType
     {
         Linear, 
         NonLinear

@@ -46,7 +46,7 @@ namespace Calsaria.Support.AngleFormat
         /// </summary>
         /// <param name="displayUnit">The display unit.</param>
         /// <returns>The applicable unit type.</returns>
-        public static UnitType GetUnitType(this DisplayUnit displayUnit)
+        public static DisplayUnitType GetUnitType(this DisplayUnit displayUnit)
         {
             // Linear units differ from radians only by a constant factor; the others are
             // tangent-based slopes.
@@ -60,19 +60,19 @@ namespace Calsaria.Support.AngleFormat
                 case DisplayUnit.ArtilleryPromille:
                 case DisplayUnit.Gradian:
                 case DisplayUnit.Gradian_dms:
-                    return UnitType.Linear;   // Those are linear and just have to be transformed to radian.
+                    return DisplayUnitType.Linear;   // Those are linear and just have to be transformed to radian.
 
                 case DisplayUnit.MilliMeterPerMeter:
                 case DisplayUnit.MicroMeterPerMeter:
                 case DisplayUnit.InchPerTenInch:
                 case DisplayUnit.InchPerTwelveInch:
                 case DisplayUnit.Promille:
-                    return UnitType.NonLinear; // These are non-linear and should not be transformed to radian
+                    return DisplayUnitType.NonLinear; // These are non-linear and should not be transformed to radian
 
                 default:
                     // Unknown units are treated as non-linear, so no scaling to radians is assumed
                     // for them.
-                    return UnitType.NonLinear; // We don't know why it should be linear, so it is non linear.
+                    return DisplayUnitType.NonLinear; // We don't know why it should be linear, so it is non linear.
             }
         }
 
