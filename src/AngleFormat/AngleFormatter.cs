@@ -320,9 +320,14 @@ namespace Calsaria.Support.AngleFormat
         /// <returns></returns>
         public bool TryParseFrom(string valueString)
         {
-            // Uses the current unit as fallback; on failure the stored value becomes NaN, since
-            // TryParse sets it before it can fail.
-            return TryParse(valueString, _displayUnit, out _value);
+            // Uses the current unit as fallback; on failure the stored value stays as it was.
+            double parsedValue;
+            if (TryParse(valueString, _displayUnit, out parsedValue))
+            {
+                _value = parsedValue;
+                return true;
+            }
+            return false;
         }
 
         /// <summary>
@@ -356,13 +361,13 @@ namespace Calsaria.Support.AngleFormat
             // Sign and each of the degree, minute and second parts are optional; groups 3, 5 and 7
             // hold the three numbers.
             Match ddmmssMatch = Regex.Match(valueString, @"\s*([+-]?)(([\d.]+)°)?\s*(([\d.]+)')?\s*(([\d.]+)[""])?");
-            value = double.NaN;
 
             //If simple double, return it.
             if (double.TryParse(valueString, out value))
             {
                 return true;
             }
+            value = double.NaN;
 
             //Parse degrees
             if (double.TryParse(ddmmssMatch.Groups[3].Value, NumberStyles.Any, CultureInfo.InvariantCulture, out result))

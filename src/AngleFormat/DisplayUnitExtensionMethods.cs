@@ -14,7 +14,7 @@ namespace Calsaria.Support.AngleFormat
         /// radians, so micro-radian and gradian texts fall through to their own checks.
         /// </summary>
         private const string _findRadianRegex = @"[+-]?(\d|[.])+\s*[[]?(?<!u|µ|micro|g)(\s*(radian|rad))[]]?";
-        private const string _findMicroRadianRegex = @"[+-]?(\d|[.])+\s*[[]?(micro|u|µ)\s*(radian|rad)[]]?";
+        private const string _findMicroRadianRegex = @"[+-]?(\d|[.])+\s*[[]?(micro|u|µ|μ)\s*(radian|rad)[]]?";
         /// <summary>
         /// The negative lookahead rejects texts written in degree/minute/second form, which are
         /// left to the DMS pattern checked before this one.
@@ -26,7 +26,7 @@ namespace Calsaria.Support.AngleFormat
         /// </summary>
         private const string _findDegreeDMSRegex = @"[+-]?((\d|\d[.])+\s*°\s*|\d+\s*[']\s*|(\d|\d[.])+\s*[""]\s*){1,3}[[]?(?<!gon|gradian)(degree|deg|)[]]?$";
         private const string _findMillimeterPerMeterRegex = @"(\d|[.]|\s)*[[]?(mm[/\\]?m?|milli[ ]?meter)[]]?";
-        private const string _findMicrometerPerMeterRegex = @"(\d|[.]|\s)*[[]?([uµ]m[/\\]?m?|(µ|micro)[ ]?meter)[]]?";
+        private const string _findMicrometerPerMeterRegex = @"(\d|[.]|\s)*[[]?([uµμ]m[/\\]?m?|(µ|μ|micro)[ ]?meter)[]]?";
         private const string _findInchPerTenInchRegex = @"(\d|[.]|\s)*[[]?(([""]|inch|in)\s?[/\\]?\s?(10|ten)\s?([""]|inch|in))[]]?";
         private const string _findInchPerTwelveInchRegex = @"(\d|[.]|\s)*[[]?(([""]|inch|in)\s?[/\\]?\s?(12|twelve)\s?([""]|inch|in))[]]?";
         private const string _findPromilleRegex = @"(\d|[.])+\s*[[]?(promille|‰)[]]?";
@@ -150,6 +150,18 @@ namespace Calsaria.Support.AngleFormat
                 return DisplayUnit.MicroRadian;
             }
 
+            // The inch patterns come before the DMS pattern, which would take a trailing 10" as arc
+            // seconds.
+            if (Regex.Matches(valueString, _findInchPerTenInchRegex, RegexOptions.IgnoreCase).Count > 0)
+            {
+                return DisplayUnit.InchPerTenInch;
+            }
+
+            if (Regex.Matches(valueString, _findInchPerTwelveInchRegex, RegexOptions.IgnoreCase).Count > 0)
+            {
+                return DisplayUnit.InchPerTwelveInch;
+            }
+
             // A DMS match with neither ° nor ' can only be a seconds-only value such as 30", which
             // is kept apart as Degree_seconds.
             if (Regex.Matches(valueString, _findDegreeDMSRegex, RegexOptions.IgnoreCase).Count > 0)
@@ -175,16 +187,6 @@ namespace Calsaria.Support.AngleFormat
             if (Regex.Matches(valueString, _findMicrometerPerMeterRegex, RegexOptions.IgnoreCase).Count > 0)
             {
                 return DisplayUnit.MicroMeterPerMeter;
-            }
-
-            if (Regex.Matches(valueString, _findInchPerTenInchRegex, RegexOptions.IgnoreCase).Count > 0)
-            {
-                return DisplayUnit.InchPerTenInch;
-            }
-
-            if (Regex.Matches(valueString, _findInchPerTwelveInchRegex, RegexOptions.IgnoreCase).Count > 0)
-            {
-                return DisplayUnit.InchPerTwelveInch;
             }
 
             if (Regex.Matches(valueString, _findPromilleRegex, RegexOptions.IgnoreCase).Count > 0)
