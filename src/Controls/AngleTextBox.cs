@@ -73,8 +73,8 @@ namespace Calsaria.Support.Controls
                     _angle.Value = _maximumValue;
                 }
 
-                // Invalidate rewrites the text from the value through OnInvalidated.
-                Invalidate();
+                this.Text = _angle.ToString();
+                _textChanged = false;
             }
         }
 
@@ -153,7 +153,8 @@ namespace Calsaria.Support.Controls
                     _angle.Value = _maximumValue;
                 }
 
-                Invalidate();
+                this.Text = _angle.ToString();
+                _textChanged = false;
             }
         }
 
@@ -172,7 +173,8 @@ namespace Calsaria.Support.Controls
             set
             {
                 _angle.DisplayUnit = value;
-                Invalidate();
+                this.Text = _angle.ToString();
+                _textChanged = false;
             }
         }
 
@@ -230,7 +232,8 @@ namespace Calsaria.Support.Controls
             set
             {
                 _angle.StepSize = value;
-                this.Invalidate();
+                this.Text = _angle.ToString();
+                _textChanged = false;
             }
         }
 
@@ -480,15 +483,6 @@ namespace Calsaria.Support.Controls
         {
             _textChanged = true;
             base.OnTextChanged(e);
-        }
-
-        protected override void OnInvalidated(InvalidateEventArgs e)
-        {
-            base.OnInvalidated(e);
-            // Every invalidate, including a plain repaint, overwrites any text still being edited
-            // with the formatted value.
-            this.Text = _angle.ToString();
-            _textChanged = false;
         }
 
         private void FireValueChangedEvent()
