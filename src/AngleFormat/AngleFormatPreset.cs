@@ -197,7 +197,7 @@ namespace Calsaria.Support.AngleFormat
                 writer.WriteStartAttribute(XmlAttrDisplayUnit);
                 // The enum is written by its member name, which Enum.Parse in LoadFromXml reads
                 // back; renaming a DisplayUnit member breaks stored files.
-                writer.WriteValue(preset.DisplayUnit);
+                writer.WriteValue(preset.DisplayUnit.ToString());
                 writer.WriteEndAttribute();
                 writer.WriteStartAttribute(XmlAttrStepSize);
                 writer.WriteValue(preset.StepSize);
