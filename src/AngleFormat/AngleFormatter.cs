@@ -1,14 +1,17 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Globalization;
+using Calsaria.Support.AngleFormat.TypeConversion;
 
 namespace Calsaria.Support.AngleFormat
 {
     /// <summary>
     /// Provides methods for formatting angle type values according to their unit.
     /// </summary>
+    [TypeConverter(typeof(AngleFormatterTypeConverter))]
     public class AngleFormatter
     {
         private double _value;
