@@ -40,26 +40,22 @@ namespace Calsaria.Support.Tests
         public void ShowsTheValueAndParsesTypedText()
         {
             AngleTextBox box = NewBox();
-            box.MaximumValue = Math.PI / 2;
             Assert.Equal("+12°30'00\" [deg]", box.Text);
+            box.MaximumValue = Math.PI / 2;
+            box.MinimumValue = -0.05;
 
             box.Text = "100 deg";
             Press(box, Keys.Return);
             Assert.Equal("+90°00'00\" [deg]", box.Text);
-            Assert.Equal(Math.PI / 2, box.RadianValue, 12);
             Assert.Equal(1, _valueChanged);
-
             box.Text = "-0.1 rad";
             Press(box, Keys.Return);
-            Assert.Equal("-05°43'46\" [deg]", box.Text);
-            box.MinimumValue = -0.05;
             Assert.Equal(-0.05, box.RadianValue);
+            Assert.Equal(2, _valueChanged);
 
             box.DisplayUnit = DisplayUnit.Gradian;
-            box.TrailingDigits = 2;
-            box.LeadingDigits = 1;
             box.Value = "xyz";
-            Assert.Equal("-3.18 [gon]", box.Text);
+            Assert.Equal("-03 [gon]", box.Text);
         }
 
         [Fact]

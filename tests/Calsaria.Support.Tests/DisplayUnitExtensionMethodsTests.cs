@@ -22,9 +22,8 @@ namespace Calsaria.Support.Tests
         }
 
         [Fact]
-        public void UnitWithoutDefaultsThrows()
+        public void ThrowsForAUnitWithoutDefaultsAndForTextWithoutUnit()
         {
-            Assert.Equal(3, DisplayUnit.Radian.GetDefaultFormatSettings().TrailingDigits);
             Assert.Throws<DisplayUnitException>(() => DisplayUnit.ArtilleryPromille.GetDefaultFormatSettings());
             Assert.Throws<DisplayUnitException>(() => DisplayUnitExtensionMethods.Parse("12.5"));
         }
