@@ -305,6 +305,8 @@ namespace Calsaria.Support.Controls
             // The box starts at 0 in DMS degrees, which matches the default values of the
             // properties.
             _angle = new AngleFormatter(0, DisplayUnit.Degree_dms);
+            this.Text = _angle.ToString();
+            _textChanged = false;
         }
 
         #endregion

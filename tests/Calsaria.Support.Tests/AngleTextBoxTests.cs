@@ -39,6 +39,8 @@ namespace Calsaria.Support.Tests
         [Fact]
         public void ShowsTheValueAndParsesTypedText()
         {
+            AngleTextBox fresh = new AngleTextBox();
+            Assert.Equal(fresh.Value, fresh.Text);
             AngleTextBox box = NewBox();
             Assert.Equal("+12°30'00\" [deg]", box.Text);
             box.MaximumValue = Math.PI / 2;
