@@ -228,6 +228,14 @@ namespace Calsaria.Support.TimeFormat
             // Commas become dots so both decimal marks work under the invariant culture.
             timeString = timeString.Replace(',', '.');
 
+            // A leading minus covers the whole span, the way ToString writes it: it is taken off
+            // here and the sum is negated at the end.
+            bool negative = timeString.TrimStart().StartsWith("-", StringComparison.Ordinal);
+            if (negative)
+            {
+                timeString = timeString.TrimStart().Substring(1);
+            }
+
             MatchCollection matches = Regex.Matches(timeString, _parseTimeStringRegex,
                 RegexOptions.IgnoreCase);
             long result = 0;
@@ -289,12 +297,12 @@ namespace Calsaria.Support.TimeFormat
 
             if (!found)
             {
-                // The message carries the text after the comma swap, not the caller's original
-                // string.
+                // The message carries the text after the comma swap and without a leading minus,
+                // not the caller's original string.
                 throw new TimeSpanFormatterException("Time string ( " + timeString + " ) has no match");
             }
 
-            return result;
+            return negative ? -result : result;
         }
 
         public static long Parse(string timeString)

@@ -30,6 +30,7 @@ namespace Calsaria.Support.Tests
             ticks = TimeSpanFormatter.Parse("-1.5min");
             Assert.Equal(-900000000L, ticks);
             Assert.Equal("-1 min 30 sec", TimeSpanFormatter.ToString(ticks));
+            Assert.Equal(ticks, TimeSpanFormatter.Parse(TimeSpanFormatter.ToString(ticks)));
 
             Assert.Throws<TimeSpanFormatterException>(() => TimeSpanFormatter.Parse("later"));
             Assert.False(TimeSpanFormatter.TryParse("later", TimeUnit.Second, out ticks));
