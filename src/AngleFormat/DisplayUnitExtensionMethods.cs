@@ -31,10 +31,10 @@ namespace Calsaria.Support.AngleFormat
         private const string _findInchPerTwelveInchRegex = @"(\d|[.]|\s)*[[]?(([""]|inch|in)\s?[/\\]?\s?(12|twelve)\s?([""]|inch|in))[]]?";
         private const string _findPromilleRegex = @"(\d|[.])+\s*[[]?(promille|‰)[]]?";
         /// <summary>
-        /// "mil" only counts when followed by whitespace, so it does not swallow "milli meter" or
+        /// "mil" only counts as a whole word, so it does not swallow "milli meter" or
         /// "millimeter".
         /// </summary>
-        private const string _findArtilleryPromilleRegex = @"(\d|[.])+\s*[[]?(A *promille|(angular *)?mil\s|A *‰)[]]?";
+        private const string _findArtilleryPromilleRegex = @"(\d|[.])+\s*[[]?(A *promille|(angular *)?mil\b|A *‰)[]]?";
         private const string _findGradianRegex = @"(\d|[.])+\s*[[]?(gradian|gon)[]]?";
         private const string _findGradianDMSRegex = @"\d+°\s*\d+[']\s*(\d|\d[.])+[""]\s*[[]?(gradian|gon)[]]?";
         #endregion
@@ -271,8 +271,8 @@ namespace Calsaria.Support.AngleFormat
                 case DisplayUnit.MicroRadian: return new FormatSettings(1, 1);
                 case DisplayUnit.MilliMeterPerMeter: return new FormatSettings(1, 3);
                 case DisplayUnit.Promille: return new FormatSettings(1, 1);
+                case DisplayUnit.ArtilleryPromille: return new FormatSettings(1, 1);
                 default:
-                    // ArtilleryPromille has no default format settings and ends up here.
                     throw new DisplayUnitException("Default format settings for unit " + displayUnit + " missing");
             }
         }

@@ -192,9 +192,10 @@ namespace Calsaria.Support.Controls
             }
             set
             {
-                // The setter replaces the whole struct so that both format strings are rebuilt;
-                // the text is not redrawn here.
+                // The setter replaces the whole struct so that both format strings are rebuilt.
                 _angle.FormatSettings = new FormatSettings(value, this.TrailingDigits);
+                this.Text = _angle.ToString();
+                _textChanged = false;
             }
         }
 
@@ -213,6 +214,8 @@ namespace Calsaria.Support.Controls
             set
             {
                 _angle.FormatSettings = new FormatSettings(this.LeadingDigits, value);
+                this.Text = _angle.ToString();
+                _textChanged = false;
             }
         }
 
@@ -425,6 +428,7 @@ namespace Calsaria.Support.Controls
                 case Keys.Escape:
                     // If there has occured some change, reset the value to the current one...
                     this.Text = _angle.ToString();
+                    _textChanged = false;
                     return;
                 // PageUp and PageDown move by the same single step as the arrow keys.
                 case Keys.Up:

@@ -124,7 +124,7 @@ namespace Calsaria.Support.Controls
         /// </summary>
         [Browsable(true)]
         [Category(CategoryTimeSpanTextBox)]
-        [DefaultValue(true)]
+        [DefaultValue(false)]
         public bool Checked
         {
             get

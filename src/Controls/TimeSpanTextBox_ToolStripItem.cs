@@ -59,7 +59,7 @@ namespace Calsaria.Support.Controls
         /// <see cref="TimeSpanTextBox.Checked"/>
         [Browsable(true)]
         [Category(CategoryTimeSpanTextBox)]
-        [DefaultValue(true)]
+        [DefaultValue(false)]
         public bool Checked
         {
             get

@@ -143,8 +143,8 @@ namespace Calsaria.Support.Maths
             }
             else
             {
-                // For a = (1, 1, c): r = atan2(1, 1) = pi/4 and vals[0] = 1 / sin(pi/4), about
-                // 1.414.
+                // For a = (1, 1, c): r = atan2(1, 1) = pi/4 and vals[0] = 1 * sin(pi/4) + 1 *
+                // cos(pi/4), about 1.414.
                 double r = Math.Atan2(a[0], a[1]);
                 // Folds r into [-pi/2, pi/2]; shifting by pi flips the sign of sin(r), so the
                 // amplitude below changes sign to match.
@@ -156,7 +156,7 @@ namespace Calsaria.Support.Maths
                 {
                     r = r - Math.PI;
                 }
-                vals[0] = a[0] / Math.Sin(r);
+                vals[0] = a[0] * Math.Sin(r) + a[1] * Math.Cos(r);
                 vals[1] = r;
             }
             vals[2] = a[2];

@@ -193,14 +193,15 @@ namespace Calsaria.Support.TemperatureFormat
         }
 
         /// <summary>
-        /// Any exception from Parse, including a null string, becomes false with NaN.
+        /// Any exception from Parse, including a null string, becomes false with NaN, and so does
+        /// text with no number.
         /// </summary>
         public static bool TryParse(out double temperatureKelvin, string valueString, TemperatureUnit defaultUnit)
         {
             try
             {
                 temperatureKelvin = Parse(valueString, defaultUnit);
-                return true;
+                return !double.IsNaN(temperatureKelvin);
             }
             catch (Exception)
             {
@@ -233,8 +234,7 @@ namespace Calsaria.Support.TemperatureFormat
                     return usedUnit.ToKelvin(double.Parse(match.Value, CultureInfo.InvariantCulture));
                 }
 
-            // Text without a number returns NaN and does not throw, so TryParse reports true for
-            // it.
+            // Text without a number returns NaN and does not throw; TryParse reports false for it.
             return float.NaN;
         }
 

@@ -44,7 +44,7 @@ namespace Calsaria.Support.TemperatureFormat
             switch (temperatureUnit)
             {
                 case TemperatureUnit.Kelvin:
-                    return @"[°]?K(elvin)?";
+                    return @"[°]?(?<![a-z])K(elvin)?";
                 case TemperatureUnit.Celsius:
                     return @"[°]?C(elsius)?";
                 case TemperatureUnit.Farenheit:
@@ -64,8 +64,9 @@ namespace Calsaria.Support.TemperatureFormat
         /// <returns></returns>
         public static bool MatchesRegex(this TemperatureUnit temperatureUnit, string valueString)
         {
-            // The match is unanchored and ignores case, so any letter K, C, F or R anywhere in the
-            // text counts, including inside other words.
+            // The match is unanchored and ignores case, so any letter C, F or R anywhere in the
+            // text counts, including inside other words; a K counts only where no letter is before
+            // it, so the k in "Rankine" does not.
             return Regex.IsMatch(valueString, temperatureUnit.GetRegex(), RegexOptions.IgnoreCase);
         }
 

@@ -174,10 +174,10 @@ namespace Calsaria.Support.TimeFormat
                     // the last unit to show.
                     timeUnitsAuto &= ~unit;
 
-                    int value;
+                    long value;
 
                     // Whole count of this unit; the remainder carries on to smaller units.
-                    value = (int)(timeSpanTicks / GetTimeUnitTicks(unit));
+                    value = timeSpanTicks / GetTimeUnitTicks(unit);
                     timeSpanTicks -= value * GetTimeUnitTicks(unit);
 
                     // A unit is written if it is nonzero, forced, or the last one and nothing has
@@ -200,8 +200,8 @@ namespace Calsaria.Support.TimeFormat
                                 // straight after the whole count, for example 30 then ".5".
                                 s.AppendFormat("{0:" + GetFormatString(forceTrailingDigits, 0, trailingDigits) + "}",
                                   (double)timeSpanTicks / GetTimeUnitTicks(unit));
-                                s.Append(GetTimeUnitPostFix(unit));
                             }
+                            s.Append(GetTimeUnitPostFix(unit));
 
                         }
                         else

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Threading;
 using Calsaria.Support.AngleFormat;
 using Xunit;
 
@@ -93,6 +95,19 @@ namespace Calsaria.Support.Tests
             Assert.True(AngleFormatter.TryParse("100", DisplayUnit.Gradian, out value));
             Assert.Equal(Math.PI / 2, value, 12);
             Assert.Throws<AngleFormatterParseException>(() => AngleFormatter.Parse("no angle"));
+
+            // Where the point groups thousands, a plain DMS number still reads as decimal degrees.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.True(AngleFormatter.TryParse("1.5", DisplayUnit.Degree_dms, out value));
+                Assert.Equal(Degrees(1.5), value, 12);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -100,10 +115,6 @@ namespace Calsaria.Support.Tests
         {
             foreach (DisplayUnit unit in Enum.GetValues(typeof(DisplayUnit)))
             {
-                if (unit == DisplayUnit.ArtilleryPromille)
-                {
-                    continue;
-                }
                 AngleFormatter shown = new AngleFormatter(-0.05, unit);
                 AngleFormatter parsed = new AngleFormatter(shown.ToString());
                 Assert.Equal(unit, parsed.DisplayUnit);

@@ -22,9 +22,9 @@ namespace Calsaria.Support.Tests
         }
 
         [Fact]
-        public void ThrowsForAUnitWithoutDefaultsAndForTextWithoutUnit()
+        public void FindsMilAtTheEndAndThrowsForTextWithoutUnit()
         {
-            Assert.Throws<DisplayUnitException>(() => DisplayUnit.ArtilleryPromille.GetDefaultFormatSettings());
+            Assert.Equal(DisplayUnit.ArtilleryPromille, DisplayUnitExtensionMethods.Parse("5 mil"));
             Assert.Throws<DisplayUnitException>(() => DisplayUnitExtensionMethods.Parse("12.5"));
         }
     }

@@ -72,6 +72,7 @@ namespace Calsaria.Support.Tests
             Assert.Equal(7, folded[2]);
             Assert.Equal(Math.PI / 4, fit.TransformSinParameters(new double[] { 1, 1, 7 })[1], 12);
             Assert.Equal(new double[] { 0, 0, 7 }, fit.TransformSinParameters(new double[] { 0, 0, 7 }));
+            Assert.Equal(new double[] { 2, 0, 7 }, fit.TransformSinParameters(new double[] { 0, 2, 7 }));
         }
 
         [Fact]

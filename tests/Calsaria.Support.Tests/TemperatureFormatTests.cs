@@ -36,9 +36,12 @@ namespace Calsaria.Support.Tests
             Assert.Equal("27", TemperatureFormat.TemperatureFormat.ToString(300, TemperatureUnit.Celsius, 0, 0, false));
             Assert.Equal("026.850 °C", TemperatureFormat.TemperatureFormat.ToString(300, TemperatureUnit.Celsius, 3, 3, true));
             Assert.Equal(double.NaN, TemperatureFormat.TemperatureFormat.Parse("warm", TemperatureUnit.Celsius));
+            // The k in the name is not Kelvin.
+            Assert.Equal(500 * 5 / 9.0, TemperatureFormat.TemperatureFormat.Parse("500 Rankine", TemperatureUnit.Celsius), 9);
 
             double kelvin;
             Assert.False(TemperatureFormat.TemperatureFormat.TryParse(out kelvin, null, TemperatureUnit.Celsius));
+            Assert.False(TemperatureFormat.TemperatureFormat.TryParse(out kelvin, "warm", TemperatureUnit.Celsius));
         }
     }
 }

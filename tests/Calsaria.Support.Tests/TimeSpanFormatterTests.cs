@@ -31,6 +31,7 @@ namespace Calsaria.Support.Tests
             Assert.Equal(-900000000L, ticks);
             Assert.Equal("-1 min 30 sec", TimeSpanFormatter.ToString(ticks));
             Assert.Equal(ticks, TimeSpanFormatter.Parse(TimeSpanFormatter.ToString(ticks)));
+            Assert.Equal("1 min 30 sec", TimeSpanFormatter.ToString(900000000L, TimeUnit.Minute | TimeUnit.Second, TimeUnit.None, 1, 0, false));
 
             Assert.Throws<TimeSpanFormatterException>(() => TimeSpanFormatter.Parse("later"));
             Assert.False(TimeSpanFormatter.TryParse("later", TimeUnit.Second, out ticks));

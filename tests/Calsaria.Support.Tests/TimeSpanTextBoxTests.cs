@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 using Calsaria.Support.Controls;
 using Calsaria.Support.TimeFormat;
@@ -85,6 +86,8 @@ namespace Calsaria.Support.Tests
             box.Checked = true;
             Assert.True(box.Controls[0].Enabled);
             Assert.Equal(1, _checkedChanged);
+            // The designer saves what differs from the declared default.
+            Assert.True(TypeDescriptor.GetProperties(box)["Checked"].ShouldSerializeValue(box));
         }
 
         [Fact]
