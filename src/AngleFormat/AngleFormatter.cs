@@ -365,8 +365,8 @@ namespace Calsaria.Support.AngleFormat
             // hold the three numbers.
             Match ddmmssMatch = Regex.Match(valueString, @"\s*([+-]?)(([\d.]+)°)?\s*(([\d.]+)')?\s*(([\d.]+)[""])?");
 
-            //If simple double, return it. The commas are points by now, so the invariant culture
-            // reads them as decimal points whatever the current culture.
+            //If simple double, return it.
+            // The commas are points by now, so the invariant culture reads them as decimal points.
             if (double.TryParse(valueString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
             {
                 return true;
