@@ -225,13 +225,13 @@ namespace Calsaria.Support.AngleFormat
 
                 switch (displayUnit)
                 {
-                    case DisplayUnit.Radian: toBuild.Append(Round((double)value, effectiveFormatSettings, stepSize).ToString(effectiveFormatSettings.FullFormatString)); break;
-                    case DisplayUnit.MicroRadian: toBuild.Append(Round((double)value * 1E6, effectiveFormatSettings, stepSize).ToString(effectiveFormatSettings.FullFormatString)); break;
-                    case DisplayUnit.Degree: toBuild.Append(Round(((((double)value * 180d) / Math.PI)), effectiveFormatSettings, stepSize).ToString(effectiveFormatSettings.FullFormatString)); break;
+                    case DisplayUnit.Radian: toBuild.Append(Round(value, effectiveFormatSettings, stepSize).ToString(effectiveFormatSettings.FullFormatString)); break;
+                    case DisplayUnit.MicroRadian: toBuild.Append(Round(value * 1E6, effectiveFormatSettings, stepSize).ToString(effectiveFormatSettings.FullFormatString)); break;
+                    case DisplayUnit.Degree: toBuild.Append(Round((value * 180d) / Math.PI, effectiveFormatSettings, stepSize).ToString(effectiveFormatSettings.FullFormatString)); break;
                     case DisplayUnit.Degree_dms:
                         // Converts radians to whole arc seconds; 0.01 rad gives about 2062.65
                         // seconds, shown as 0°34'23" with no trailing digits.
-                        DMS dms = new DMS(((((double)value * 60 * 60 * 180) / Math.PI)));
+                        DMS dms = new DMS((value * 60 * 60 * 180) / Math.PI);
                         toBuild.Append(dms.Degrees.ToString(effectiveFormatSettings.LeadingDigitsFormatString));
                         toBuild.Append("°");
                         toBuild.Append(dms.Minutes.ToString("00"));
@@ -258,7 +258,7 @@ namespace Calsaria.Support.AngleFormat
                     case DisplayUnit.Gradian_dms:
                         // Same split as degrees but in gradian units of 200 per pi; the degree,
                         // minute and second symbols are reused.
-                        DMS dmsGrad = new DMS(((((double)value * 60 * 60 * 200) / Math.PI)));
+                        DMS dmsGrad = new DMS((value * 60 * 60 * 200) / Math.PI);
                         toBuild.Append(dmsGrad.Degrees.ToString(effectiveFormatSettings.LeadingDigitsFormatString));
                         toBuild.Append("°");
                         toBuild.Append(dmsGrad.Minutes.ToString(effectiveFormatSettings.LeadingDigitsFormatString));
@@ -266,9 +266,9 @@ namespace Calsaria.Support.AngleFormat
                         toBuild.Append(dmsGrad.Seconds.ToString(effectiveFormatSettings.LeadingDigitsFormatString + effectiveFormatSettings.TrailingDigitsFormatString));
                         toBuild.Append("\"");
                         break;
-                    case DisplayUnit.Promille: toBuild.Append(Round((double)(Math.Tan(value) * 1000), effectiveFormatSettings, stepSize).ToString(effectiveFormatSettings.FullFormatString)); break;
+                    case DisplayUnit.Promille: toBuild.Append(Round(Math.Tan(value) * 1000, effectiveFormatSettings, stepSize).ToString(effectiveFormatSettings.FullFormatString)); break;
                     // 3200 per pi gives 6400 units per full turn.
-                    case DisplayUnit.ArtilleryPromille: toBuild.Append(Round((double)((value * 3200) / Math.PI), effectiveFormatSettings, stepSize).ToString(effectiveFormatSettings.FullFormatString)); break;
+                    case DisplayUnit.ArtilleryPromille: toBuild.Append(Round((value * 3200) / Math.PI, effectiveFormatSettings, stepSize).ToString(effectiveFormatSettings.FullFormatString)); break;
                 }
             }
 
@@ -686,7 +686,7 @@ namespace Calsaria.Support.AngleFormat
         {
             get
             {
-                return (int)(TotalSeconds / 60);
+                return TotalSeconds / 60;
             }
         }
 
