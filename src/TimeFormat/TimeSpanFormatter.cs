@@ -81,17 +81,17 @@ namespace Calsaria.Support.TimeFormat
             switch (timeUnit)
             {
                 case TimeUnit.Hour:
-                    return 36000000000;
+                    return TimeSpan.TicksPerHour;
                 case TimeUnit.Minute:
-                    return 600000000;
+                    return TimeSpan.TicksPerMinute;
                 case TimeUnit.Second:
-                    return 10000000;
+                    return TimeSpan.TicksPerSecond;
                 case TimeUnit.Millisecond:
-                    return 10000;
+                    return TimeSpan.TicksPerMillisecond;
                 case TimeUnit.Second | TimeUnit.Millisecond:
                     return 0;
                 case TimeUnit.Day:
-                    return 864000000000;
+                    return TimeSpan.TicksPerDay;
                 default:
                     return 0;
             }
@@ -146,10 +146,10 @@ namespace Calsaria.Support.TimeFormat
 
             bool firstunit = true;
 
-            NumberFormatInfo rcdf = new NumberFormatInfo();
-            rcdf.CurrencyDecimalDigits = trailingDigits;
+            NumberFormatInfo numberFormat = new NumberFormatInfo();
+            numberFormat.CurrencyDecimalDigits = trailingDigits;
 
-            rcdf.GetFormat(typeof(double));
+            numberFormat.GetFormat(typeof(double));
 
 
             // Forced units are always also among the units that may appear.
