@@ -15,15 +15,15 @@ namespace Calsaria.Support.Controls
     public class AngleTextBox_ToolStripItem : ToolStripControlHost
     {
         /// <summary>
-        /// This constant is never used; the attributes repeat its text as a literal.
+        /// The property grid category of this item's own properties.
         /// </summary>
-        const string CategoryTimeSpanTextBox = "Angle text box";
+        const string CategoryAngleTextBox = "Angle text box";
 
         /// <summary>
         /// Gets a reference to the former inner control of this tool strip control object.
         /// </summary>
         /// <value>The angle text box.</value>
-        [Category("Angle text box"), Browsable(true)]
+        [Category(CategoryAngleTextBox), Browsable(true)]
         public AngleTextBox AngleTextBox
         {
             // The cast returns null only if the hosted control has been replaced; the constructor
