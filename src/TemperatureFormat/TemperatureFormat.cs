@@ -235,7 +235,7 @@ namespace Calsaria.Support.TemperatureFormat
                 }
 
             // Text without a number returns NaN and does not throw; TryParse reports false for it.
-            return float.NaN;
+            return double.NaN;
         }
 
         public static implicit operator TemperatureFormat(string valueString)
